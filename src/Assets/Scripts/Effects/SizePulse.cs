@@ -1,0 +1,72 @@
+using UnityEngine;
+
+public class SizePulse : MonoBehaviour 
+{
+    public float fPulseTimer;
+    public bool bRepeat;
+    public bool bSizeIncreasing;
+    public bool bPulsing;
+    public float fMinSize;
+    public float fMaxSize;
+
+    void Start () 
+    {
+	
+	}
+	
+	void Update () 
+    {
+        if (bPulsing)
+        {
+            int flipped;
+            if (bSizeIncreasing)
+            {
+                float newAlpha = transform.localScale.y;
+                newAlpha += (1.0f / fPulseTimer) * Time.deltaTime;
+                newAlpha = Mathf.Clamp(newAlpha, fMinSize, fMaxSize);
+                flipped = (transform.localScale.x < 0.0f) ? -1 : 1;
+                transform.localScale = new Vector3(flipped * newAlpha, newAlpha, newAlpha);
+                if (newAlpha >= fMaxSize)
+                {
+                    bSizeIncreasing = false;
+                }
+            }
+            else if (!bSizeIncreasing)
+            {
+                float newAlpha = transform.localScale.y;
+                newAlpha -= (1.0f / fPulseTimer) * Time.deltaTime;
+                newAlpha = Mathf.Clamp(newAlpha, fMinSize, fMaxSize);
+                flipped = (transform.localScale.x < 0.0f) ? -1 : 1;
+                transform.localScale = new Vector3(flipped * newAlpha, newAlpha, newAlpha);
+                if(newAlpha <= fMinSize && bRepeat)
+                {
+                    bSizeIncreasing = true;
+                }
+                else if (newAlpha <= 0 && !bRepeat)
+                {
+                    bPulsing = false;
+                }
+            }
+        }
+	}
+
+    public void Pulse(float time, bool repeat)
+    {
+        fPulseTimer = time;
+        bRepeat = repeat;
+        bSizeIncreasing = true;
+        bPulsing = true;
+        fMinSize = 0.0f;
+        fMaxSize = 1.0f;
+    }
+
+    public void Pulse(float time, bool repeat, float minSize, float maxSize)
+    {
+        fPulseTimer = time;
+        bRepeat = repeat;
+        bSizeIncreasing = true;
+        bPulsing = true;
+        fMinSize = minSize;
+        fMaxSize = maxSize;
+    }
+}
