@@ -18,9 +18,13 @@ public class GameTests
 		{ 0.9f, -1.6f, 0.5f, 2.05f },
 	};
 
-	private static void Load(string level, int players = 1)
+	static GameTests()
 	{
 		Game.Setup();
+	}
+
+	private static void Load(string level, int players = 1)
+	{
 		GameController.MAX_PLAYERS = players;
 		foreach (string axis in new[] { "Horizontal1", "Vertical1", "Horizontal2" }) Engine.SetAxis(axis, 0);
 		Application.LoadLevel(level);
