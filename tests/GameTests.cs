@@ -317,6 +317,7 @@ public class GameTests
 		Load("Credits");
 		GameObject effects = new GameObject("Effects");
 		effects.AddComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
+		effects.transform.position = new Vector3(5, 0, 0);
 		AlphaPulse alpha = effects.AddComponent<AlphaPulse>();
 		SizePulse size = effects.AddComponent<SizePulse>();
 		effects.AddComponent<FloatEffect>();
@@ -338,6 +339,10 @@ public class GameTests
 		Vector3 shook = At("Shaken");
 		Play("wait 0.1");
 		Assert.NotEqual(shook.ToString(), At("Shaken").ToString());
+		Assert.True((At("Shaken") - At("Effects") + new Vector3(0, 0, 4)).magnitude < 0.6f);
+		shake.StartShake(-100, 0.5f);
+		Play("wait 0.1");
+		Assert.True((At("Shaken") - At("Effects") + new Vector3(0, 0, 4)).magnitude < 0.6f);
 		Play("wait 0.5");
 		Assert.Null(GameObject.Find("Doomed"));
 		Play("wait 4");

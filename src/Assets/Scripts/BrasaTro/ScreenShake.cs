@@ -12,13 +12,13 @@ public class ScreenShake : MonoBehaviour
         if (shakeTime == -100.0f)
         {
             Vector3 df = Random.insideUnitSphere * shakeIntensity;
-            df.z = initialPosition.z;
-            transform.position = df;
+            df.z = 0.0f;
+            transform.position = initialPosition + df;
         }
         else if (shakeTime > 0)
         {
             Vector3 df = Random.insideUnitSphere * shakeIntensity;
-            df.z = initialPosition.z;
+            df.z = 0.0f;
             transform.position = initialPosition + df;
             shakeTime -= Time.deltaTime;
         }
