@@ -370,9 +370,8 @@ public class PlayerController : MonoBehaviour
     //------------------------------------------
     private void ShowEveryone()
     {
-        string path = "Prefabs/everyone";
         Vector3 offset = new Vector3(0.0f, 2.0f, 0.0f);
-        GameObject button = Instantiate(Resources.Load(path), transform.position + offset, Quaternion.identity) as GameObject;
+        GameObject button = Instantiate(Resources.Load("Prefabs/everyone"), transform.position + offset, Quaternion.identity) as GameObject;
         button.transform.parent = transform;
     }
 
@@ -736,23 +735,19 @@ public class PlayerController : MonoBehaviour
                 iFailureCount++;
                 if (player == 1)
                 {
-                    GameObject gNaughty = Instantiate(p1NoPrefab) as GameObject;
-                    lNaughtyPlayers.Add(gNaughty);
+                    lNaughtyPlayers.Add(Instantiate(p1NoPrefab));
                 }
                 else if (player == 2) 
                 {
-                    GameObject gNaughty = Instantiate(p2NoPrefab) as GameObject;
-                    lNaughtyPlayers.Add(gNaughty);
+                    lNaughtyPlayers.Add(Instantiate(p2NoPrefab));
                 }
                 else if (player == 3) 
                 {
-                    GameObject gNaughty = Instantiate(p3NoPrefab) as GameObject;
-                    lNaughtyPlayers.Add(gNaughty);
+                    lNaughtyPlayers.Add(Instantiate(p3NoPrefab));
                 }
                 else if (player == 4) 
                 {
-                    GameObject gNaughty = Instantiate(p4NoPrefab) as GameObject;
-                    lNaughtyPlayers.Add(gNaughty);
+                    lNaughtyPlayers.Add(Instantiate(p4NoPrefab));
                 }
             }
             if (iFailureCount >= iFailuresForDizzy)
@@ -783,23 +778,23 @@ public class PlayerController : MonoBehaviour
         GameObject gGlow = null;
         if (cheese.transform.name.Contains("circle"))
         {
-            gGlow = GameObject.Instantiate(glowCirclePrefab) as GameObject;
+            gGlow = GameObject.Instantiate(glowCirclePrefab);
         }
         else if (cheese.transform.name.Contains("triangle"))
         {
-            gGlow = GameObject.Instantiate(glowTrianglePrefab) as GameObject;
+            gGlow = GameObject.Instantiate(glowTrianglePrefab);
         }
         else if (cheese.transform.name.Contains("star"))
         {
-            gGlow = GameObject.Instantiate(glowStarPrefab) as GameObject;
+            gGlow = GameObject.Instantiate(glowStarPrefab);
         }
         else if (cheese.transform.name.Contains("heart"))
         {
-            gGlow = GameObject.Instantiate(glowHeartPrefab) as GameObject;
+            gGlow = GameObject.Instantiate(glowHeartPrefab);
         }
         else
         {
-            gGlow = GameObject.Instantiate(glowSquarePrefab) as GameObject;
+            gGlow = GameObject.Instantiate(glowSquarePrefab);
         }
         gGlow.GetComponent<AlphaPulse>().Pulse(3.0f, true, 0.5f, 0.75f);
         return gGlow;

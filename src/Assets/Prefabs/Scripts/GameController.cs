@@ -64,31 +64,17 @@ public class GameController : MonoBehaviour
 
 		bCanGoToCredits = false;
 
-		GameObject g;
-		
-		g = Instantiate(cheeseSquarePrefab);
-		gCheeses.Add(g);
-		g = Instantiate(cheeseStarPrefab);
-		gCheeses.Add(g);
-		g = Instantiate(cheeseHeartPrefab);
-		gCheeses.Add(g);
-		g = Instantiate(cheeseCirclePrefab);
-		gCheeses.Add(g);
-		g = Instantiate(cheeseTrianglePrefab);
-		gCheeses.Add(g);
+		gCheeses.Add(Instantiate(cheeseSquarePrefab));
+		gCheeses.Add(Instantiate(cheeseStarPrefab));
+		gCheeses.Add(Instantiate(cheeseHeartPrefab));
+		gCheeses.Add(Instantiate(cheeseCirclePrefab));
+		gCheeses.Add(Instantiate(cheeseTrianglePrefab));
 
-		GameObject dZone;
-
-		dZone = (GameObject)Instantiate(dropZonePrefab, new Vector3(2.3f, 1.85f, 2), Quaternion.identity);
-		gDropZones.Add(dZone);
-		dZone = (GameObject)Instantiate(dropZonePrefab, new Vector3(2.1f, -1.5f, 2), Quaternion.identity);
-		gDropZones.Add(dZone);
-		dZone = (GameObject)Instantiate(dropZonePrefab, new Vector3(-5.4f, -1.28f, 2), Quaternion.identity);
-		gDropZones.Add(dZone);
-		dZone = (GameObject)Instantiate(dropZonePrefab, new Vector3(-5.55f, 2.3f, 2), Quaternion.identity);
-		gDropZones.Add(dZone);
-		dZone = (GameObject)Instantiate(dropZonePrefab, new Vector3(0.1f, 4.2f, 2), Quaternion.identity);
-		gDropZones.Add(dZone);
+		gDropZones.Add((GameObject)Instantiate(dropZonePrefab, new Vector3(2.3f, 1.85f, 2), Quaternion.identity));
+		gDropZones.Add((GameObject)Instantiate(dropZonePrefab, new Vector3(2.1f, -1.5f, 2), Quaternion.identity));
+		gDropZones.Add((GameObject)Instantiate(dropZonePrefab, new Vector3(-5.4f, -1.28f, 2), Quaternion.identity));
+		gDropZones.Add((GameObject)Instantiate(dropZonePrefab, new Vector3(-5.55f, 2.3f, 2), Quaternion.identity));
+		gDropZones.Add((GameObject)Instantiate(dropZonePrefab, new Vector3(0.1f, 4.2f, 2), Quaternion.identity));
 	}
 
 	public int GetDropZoneIndex(GameObject dropZone)
