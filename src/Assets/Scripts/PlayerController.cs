@@ -104,8 +104,8 @@ public class PlayerController : MonoBehaviour
     //------------------------------------------
     private void GetMovementInputs()
     {
-        Vector2 vDirectional = new Vector2(0.0f, 0.0f);
-        Vector2 vDirectional2 = new Vector2(0.0f, 0.0f);
+        Vector2 vDirectional = Vector2.zero;
+        Vector2 vDirectional2 = Vector2.zero;
 
         float distance = 1.5f;
         Vector3 offset = new Vector3(0, 0.8f, 0);
