@@ -125,11 +125,11 @@ public class PlayerController : MonoBehaviour
             float i = vDirectional2.y < 0 ? -1.0f : 1.0f;
             float j = bFacingRight ? 1.0f : -1.0f;
             rotation.z = Vector3.Angle(new Vector3(1, 0, 0), vDirectional2) * i * j;
-            float rad = Vector3.Angle(new Vector3(1, 0, 0), vDirectional2) * i;
+            float angle = Vector3.Angle(new Vector3(1, 0, 0), vDirectional2) * i;
             gArrow1.transform.eulerAngles = rotation;
 
             gArrow1.transform.position = transform.position + offset
-                                       + distance * new Vector3(Mathf.Cos(rad * Mathf.Deg2Rad), Mathf.Sin(rad * Mathf.Deg2Rad), 0);
+                                       + distance * new Vector3(Mathf.Cos(angle * Mathf.Deg2Rad), Mathf.Sin(angle * Mathf.Deg2Rad), 0);
             
         }
 
@@ -147,11 +147,11 @@ public class PlayerController : MonoBehaviour
             float i = vDirectional2.y < 0 ? -1.0f : 1.0f;
             float j = bFacingRight ? 1.0f : -1.0f;
             rotation.z = Vector3.Angle(new Vector3(1, 0, 0), vDirectional2) * i * j;
-            float rad = Vector3.Angle(new Vector3(1, 0, 0), vDirectional2) * i;
+            float angle = Vector3.Angle(new Vector3(1, 0, 0), vDirectional2) * i;
             gArrow2.transform.eulerAngles = rotation;
 
             gArrow2.transform.position = transform.position + offset
-                                       + distance * new Vector3(Mathf.Cos(rad * Mathf.Deg2Rad), Mathf.Sin(rad * Mathf.Deg2Rad), 0);
+                                       + distance * new Vector3(Mathf.Cos(angle * Mathf.Deg2Rad), Mathf.Sin(angle * Mathf.Deg2Rad), 0);
         } 
 
         vDirectional += new Vector2(Input.GetAxis(Controls.PThreeHorizontalAxis), Input.GetAxis(Controls.PThreeVerticalAxis));
@@ -168,11 +168,11 @@ public class PlayerController : MonoBehaviour
             float i = vDirectional2.y < 0 ? -1.0f : 1.0f;
             float j = bFacingRight ? 1.0f : -1.0f;
             rotation.z = Vector3.Angle(new Vector3(1, 0, 0), vDirectional2) * i * j;
-            float rad = Vector3.Angle(new Vector3(1, 0, 0), vDirectional2) * i;
+            float angle = Vector3.Angle(new Vector3(1, 0, 0), vDirectional2) * i;
             gArrow3.transform.eulerAngles = rotation;
 
             gArrow3.transform.position = transform.position + offset
-                                       + distance * new Vector3(Mathf.Cos(rad * Mathf.Deg2Rad), Mathf.Sin(rad * Mathf.Deg2Rad), 0);
+                                       + distance * new Vector3(Mathf.Cos(angle * Mathf.Deg2Rad), Mathf.Sin(angle * Mathf.Deg2Rad), 0);
         }
 
 
@@ -190,11 +190,11 @@ public class PlayerController : MonoBehaviour
             float i = vDirectional2.y < 0 ? -1.0f : 1.0f;
             float j = bFacingRight ? 1.0f : -1.0f;
             rotation.z = Vector3.Angle(new Vector3(1, 0, 0), vDirectional2) * i * j;
-            float rad = Vector3.Angle(new Vector3(1, 0, 0), vDirectional2) * i;
+            float angle = Vector3.Angle(new Vector3(1, 0, 0), vDirectional2) * i;
             gArrow4.transform.eulerAngles = rotation;
 
             gArrow4.transform.position = transform.position + offset
-                                       + distance * new Vector3(Mathf.Cos(rad * Mathf.Deg2Rad), Mathf.Sin(rad * Mathf.Deg2Rad), 0);
+                                       + distance * new Vector3(Mathf.Cos(angle * Mathf.Deg2Rad), Mathf.Sin(angle * Mathf.Deg2Rad), 0);
         }
 
         float vMagnitude = Mathf.Sqrt(vDirectional.magnitude);

@@ -21,28 +21,28 @@ public class SizePulse : MonoBehaviour
             int flipped;
             if (bSizeIncreasing)
             {
-                float newAlpha = transform.localScale.y;
-                newAlpha += (1.0f / fPulseTimer) * Time.deltaTime;
-                newAlpha = Mathf.Clamp(newAlpha, fMinSize, fMaxSize);
+                float newSize = transform.localScale.y;
+                newSize += (1.0f / fPulseTimer) * Time.deltaTime;
+                newSize = Mathf.Clamp(newSize, fMinSize, fMaxSize);
                 flipped = (transform.localScale.x < 0.0f) ? -1 : 1;
-                transform.localScale = new Vector3(flipped * newAlpha, newAlpha, newAlpha);
-                if (newAlpha >= fMaxSize)
+                transform.localScale = new Vector3(flipped * newSize, newSize, newSize);
+                if (newSize >= fMaxSize)
                 {
                     bSizeIncreasing = false;
                 }
             }
             else if (!bSizeIncreasing)
             {
-                float newAlpha = transform.localScale.y;
-                newAlpha -= (1.0f / fPulseTimer) * Time.deltaTime;
-                newAlpha = Mathf.Clamp(newAlpha, fMinSize, fMaxSize);
+                float newSize = transform.localScale.y;
+                newSize -= (1.0f / fPulseTimer) * Time.deltaTime;
+                newSize = Mathf.Clamp(newSize, fMinSize, fMaxSize);
                 flipped = (transform.localScale.x < 0.0f) ? -1 : 1;
-                transform.localScale = new Vector3(flipped * newAlpha, newAlpha, newAlpha);
-                if(newAlpha <= fMinSize && bRepeat)
+                transform.localScale = new Vector3(flipped * newSize, newSize, newSize);
+                if(newSize <= fMinSize && bRepeat)
                 {
                     bSizeIncreasing = true;
                 }
-                else if (newAlpha <= 0 && !bRepeat)
+                else if (newSize <= 0 && !bRepeat)
                 {
                     bPulsing = false;
                 }

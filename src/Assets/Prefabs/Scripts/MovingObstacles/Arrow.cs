@@ -28,29 +28,29 @@ public class Arrow : MonoBehaviour
 
 	private void Move()
 	{
-		Vector3 returnedNum = Vector3.zero;
+		Vector3 direction = Vector3.zero;
 		
 		switch(iPlayer)
 		{
 		case 1:
-			returnedNum.x = Input.GetAxis(Controls.POneHorizontalAxis);
-			returnedNum.y = Input.GetAxis(Controls.POneVerticalAxis);
-			GetComponent<Rigidbody2D>().velocity = returnedNum * fSpeed;
+			direction.x = Input.GetAxis(Controls.POneHorizontalAxis);
+			direction.y = Input.GetAxis(Controls.POneVerticalAxis);
+			GetComponent<Rigidbody2D>().velocity = direction * fSpeed;
 			break;
 		case 2:
-			returnedNum.x = Input.GetAxis(Controls.PTwoHorizontalAxis);
-			returnedNum.y = Input.GetAxis(Controls.PTwoVerticalAxis);
-			GetComponent<Rigidbody2D>().velocity = returnedNum * fSpeed;
+			direction.x = Input.GetAxis(Controls.PTwoHorizontalAxis);
+			direction.y = Input.GetAxis(Controls.PTwoVerticalAxis);
+			GetComponent<Rigidbody2D>().velocity = direction * fSpeed;
 			break;
 		case 3:
-			returnedNum.x = Input.GetAxis(Controls.PThreeHorizontalAxis);
-			returnedNum.y = Input.GetAxis(Controls.PThreeVerticalAxis);
-			GetComponent<Rigidbody2D>().velocity = returnedNum * fSpeed;
+			direction.x = Input.GetAxis(Controls.PThreeHorizontalAxis);
+			direction.y = Input.GetAxis(Controls.PThreeVerticalAxis);
+			GetComponent<Rigidbody2D>().velocity = direction * fSpeed;
 			break;
 		case 4:
-			returnedNum.x = Input.GetAxis(Controls.PFourHorizontalAxis);
-			returnedNum.y = Input.GetAxis(Controls.PFourVerticalAxis);
-			GetComponent<Rigidbody2D>().velocity = returnedNum * fSpeed;
+			direction.x = Input.GetAxis(Controls.PFourHorizontalAxis);
+			direction.y = Input.GetAxis(Controls.PFourVerticalAxis);
+			GetComponent<Rigidbody2D>().velocity = direction * fSpeed;
 			break;
 		}
 	}
